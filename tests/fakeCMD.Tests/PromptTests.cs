@@ -28,9 +28,10 @@ namespace fakeCMD.Tests
             using var process = Process.Start(start)!;
             process.StandardInput.Write(input);
             process.StandardInput.Flush();
+            int prompts = input.Count(l => l == '\n') + 1;
             var output = new StringBuilder();
             int c;
-            while (output.ToString().Split(Line).Length <= input.Count(l => l == '\n') + 1 && (c = process.StandardOutput.Read()) >= 0)
+            while (output.ToString().Split(Line).Length <= prompts && (c = process.StandardOutput.Read()) >= 0)
             {
                 output.Append((char)c);
             }
