@@ -24,11 +24,12 @@ namespace fakeCMD
             Console.WriteLine();
 
             // Nothing inside the loop sets Looper to false, so the prompt repeats until the
-            // process is closed from outside.
+            // process is closed from outside or its input ends.
             while(Looper)
             {
             Console.Write(@"C:\Windows\System32>");
             command = Console.ReadLine();
+            if (command == null) break;
 
                 // The branches are tried in order and the first match wins. Each test is a
                 // case-sensitive substring search, so "CD" falls through to the final branch. Any

@@ -53,6 +53,19 @@ namespace fakeCMD.Tests
                 + "Copyright (c> 2009 Microsoft Corporation. All Rights Reserved.\r\n\r\n" + Prompt.Line,
                 Prompt.Run("", terminal: true));
         }
+
+        [Fact]
+        public void EndOfInput_EndsTheProgram()
+        {
+            var start = new ProcessStartInfo("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "fakeCMD.dll") })
+                { RedirectStandardInput = true, RedirectStandardOutput = true };
+            using var process = Process.Start(start)!;
+            process.StandardInput.Write("dir\n");
+            process.StandardInput.Close();
+            Assert.EndsWith("512 Bytes  \n\n" + Prompt.Line, process.StandardOutput.ReadToEnd());
+            process.WaitForExit();
+            Assert.Equal(0, process.ExitCode);
+        }
     }
 
     public class CommandTests
