@@ -19,13 +19,7 @@ namespace fakeCMD.Tests
         /// </summary>
         public static string Run(string input, bool terminal = false)
         {
-            string dll = Path.Combine(AppContext.BaseDirectory, "fakeCMD.dll");
-            var start = terminal
-                ? new ProcessStartInfo("script", new[] { "-qfec", $"dotnet \"{dll}\"", "/dev/null" })
-                : new ProcessStartInfo("dotnet", new[] { dll });
-            start.RedirectStandardInput = start.RedirectStandardOutput = true;
-            start.Environment["TERM"] = "xterm";
-            using var process = Process.Start(start)!;
+            using var process = Start(terminal);
             process.StandardInput.Write(input);
             process.StandardInput.Flush();
             int prompts = input.Count(l => l == '\n') + 1;
@@ -37,6 +31,18 @@ namespace fakeCMD.Tests
             }
             process.Kill(true);
             return output.ToString();
+        }
+
+        /// <summary>Starts the built program with its standard input and output redirected.</summary>
+        public static Process Start(bool terminal = false)
+        {
+            string dll = Path.Combine(AppContext.BaseDirectory, "fakeCMD.dll");
+            var start = terminal
+                ? new ProcessStartInfo("script", new[] { "-qfec", $"dotnet \"{dll}\"", "/dev/null" })
+                : new ProcessStartInfo("dotnet", new[] { dll });
+            start.RedirectStandardInput = start.RedirectStandardOutput = true;
+            start.Environment["TERM"] = "xterm";
+            return Process.Start(start)!;
         }
 
         /// <summary>What was printed after each prompt: one answer a line typed, then the empty rest.</summary>
@@ -57,9 +63,7 @@ namespace fakeCMD.Tests
         [Fact]
         public void EndOfInput_EndsTheProgram()
         {
-            var start = new ProcessStartInfo("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "fakeCMD.dll") })
-                { RedirectStandardInput = true, RedirectStandardOutput = true };
-            using var process = Process.Start(start)!;
+            using var process = Prompt.Start();
             process.StandardInput.Write("dir\n");
             process.StandardInput.Close();
             Assert.EndsWith("512 Bytes  \n\n" + Prompt.Line, process.StandardOutput.ReadToEnd());
