@@ -18,7 +18,7 @@ namespace fakeCMD
 
             // The title and banner are written once, before the first prompt, so the window looks
             // like a normal prompt from the start.
-            Console.Title = (@"C:\Windows\System32\cmd.exe");
+            Console.Title = @"C:\Windows\System32\cmd.exe";
             Console.WriteLine("Microsoft Windows [Version 6.1.7601]");
             Console.WriteLine("Copyright (c> 2009 Microsoft Corporation. All Rights Reserved.");
             Console.WriteLine();
